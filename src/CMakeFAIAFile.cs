@@ -85,6 +85,8 @@ namespace FAIAObjects {
 			// Each step below runs only while e.Cancel is still false, so a cancellation skips
 			// every remaining step.
 			Data.CAuditFile theauditfile = null;
+			// Set once the previous final file is removed for the copy; until then a failure keeps it.
+			bool copiecommencee = false;
 			FAIAParams = (CFAIAParams)(e.Argument);
 
 			try {
@@ -130,6 +132,7 @@ namespace FAIAObjects {
 						// File.Copy does not overwrite, so the old destination must be removed
 						// first.
 						DeleteXMLBuildFilename(true, FAIAParams.XMLFileNameDest);
+						copiecommencee = true;
 						System.IO.File.Copy(FAIAParams.XMLFileNameTemp, FAIAParams.XMLFileNameDest);
 						DeleteXMLBuildFilename(true, FAIAParams.XMLFileNameTemp);
 					}
@@ -138,8 +141,15 @@ namespace FAIAObjects {
 				}
 			} catch (Exception ex) {
 				//Destruction des fichiers temporaires
-				DeleteXMLBuildFilename(false, FAIAParams.XMLFileNameDest);
-				DeleteXMLBuildFilename(false, FAIAParams.XMLFileNameTemp);
+				// The final file is removed only when the copy had begun to replace it.
+				if (copiecommencee) {
+					DeleteXMLBuildFilename(false, FAIAParams.XMLFileNameDest);
+				}
+				// With the same name, the temporary file is the previous final one, or was already
+				// removed by FAIACreateDocument on its own failure.
+				if (FAIAParams.XMLFileNameDest.Trim().ToLower() != FAIAParams.XMLFileNameTemp.Trim().ToLower()) {
+					DeleteXMLBuildFilename(false, FAIAParams.XMLFileNameTemp);
+				}
 				//On indique que ca pas marché
 				e.Cancel = true;
 				// Rethrown, so the BackgroundWorker reports it through

@@ -26,13 +26,13 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				// Values of 70 characters or fewer after trimming are stored untrimmed; longer
-				// ones are trimmed, then cut to 70. For example, "  Main St  " is stored with its
-				// spaces.
+				// Values of 70 characters or fewer are stored as given, those that fit only once
+				// trimmed are stored trimmed, and longer ones are trimmed, then cut to 70. For
+				// example, "  Main St  " is stored with its spaces.
 				uint nbCars = 70;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_streetname = newvalue;
+					_streetname = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_streetname = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -49,7 +49,7 @@ namespace FAIAObjects.Common
 				uint nbCars = 18;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_streetnumb= newvalue;
+					_streetnumb = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_streetnumb = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -66,7 +66,7 @@ namespace FAIAObjects.Common
 				uint nbCars = 70;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_addinfoname = newvalue;
+					_addinfoname = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_addinfoname = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -83,7 +83,7 @@ namespace FAIAObjects.Common
 				uint nbCars = 35;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_building = newvalue;
+					_building = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_building = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -102,7 +102,7 @@ namespace FAIAObjects.Common
 				uint nbCars = 18;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_cityname = newvalue;
+					_cityname = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_cityname = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -119,7 +119,7 @@ namespace FAIAObjects.Common
 				uint nbCars = 18;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_postalcode = newvalue;
+					_postalcode = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_postalcode = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -136,7 +136,7 @@ namespace FAIAObjects.Common
 				uint nbCars = 35;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_region = newvalue;
+					_region = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_region = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -155,7 +155,7 @@ namespace FAIAObjects.Common
 				uint nbCars = 2;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_country = newvalue;
+					_country = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_country = newvalue.Trim().Substring(0, (int) nbCars);
 			}

@@ -91,10 +91,10 @@ namespace FAIAObjects.Common
 		{
 			get
 			{
-				// This throws if Country was never set, since the default is null. The getter
-				// normalises the value: it is upper-cased, one-letter codes are widened, and "GR"
-				// becomes "EL". For example, " b" gives "BE".
-				string sPays = _country.ToUpper().Trim();
+				// A Country that was never set reads as "". The getter normalises the value: it is
+				// upper-cased, one-letter codes are widened, and "GR" becomes "EL". For example,
+				// " b" gives "BE".
+				string sPays = (_country ?? "").ToUpper().Trim();
 				if(sPays != "")
 				{
 					if(sPays == "B")

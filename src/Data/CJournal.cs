@@ -29,7 +29,7 @@ namespace FAIAObjects.Data
 				uint nbCars = 18;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_journalid = newvalue;
+					_journalid = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_journalid = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -46,7 +46,7 @@ namespace FAIAObjects.Data
 				uint nbCars = 256;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_description = newvalue;
+					_description = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_description = newvalue.Trim().Substring(0, (int) nbCars);
 			}
@@ -63,7 +63,7 @@ namespace FAIAObjects.Data
 				uint nbCars = 9;
 				string newvalue = value;
 				if(newvalue.Trim().Length <= nbCars)
-					_type = newvalue;
+					_type = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
 				else
 					_type = newvalue.Trim().Substring(0, (int) nbCars);
 			}

@@ -426,7 +426,14 @@ namespace FAIAObjects.SqlData
                                     // values.
                                     _generalledgerentries.GetAuditFile().CancelWorkAction();
                                     if (_generalledgerentries.GetAuditFile().IsCancelled)
+                                    {
+                                        oda.Close();
+                                        obj.Close();
+                                        odrf.Close();
+                                        odbr.Close();
+                                        ic.Close();
                                         return (null);
+                                    }
                                 }
                                 oda.Close();
                             }
@@ -476,7 +483,14 @@ namespace FAIAObjects.SqlData
 
                                     _generalledgerentries.GetAuditFile().CancelWorkAction();
                                     if (_generalledgerentries.GetAuditFile().IsCancelled)
+                                    {
+                                        odt.Close();
+                                        obj.Close();
+                                        odrf.Close();
+                                        odbr.Close();
+                                        ic.Close();
                                         return (null);
+                                    }
                                 }
                                 odt.Close();
                             }
@@ -484,7 +498,13 @@ namespace FAIAObjects.SqlData
 
                             _generalledgerentries.GetAuditFile().CancelWorkAction();
                             if (_generalledgerentries.GetAuditFile().IsCancelled)
+                            {
+                                obj.Close();
+                                odrf.Close();
+                                odbr.Close();
+                                ic.Close();
                                 return (null);
+                            }
                         }
                     }
                     obj.Close();
@@ -494,7 +514,12 @@ namespace FAIAObjects.SqlData
 
                     _generalledgerentries.GetAuditFile().CancelWorkAction();
                     if (_generalledgerentries.GetAuditFile().IsCancelled)
+                    {
+                        odrf.Close();
+                        odbr.Close();
+                        ic.Close();
                         return (null);
+                    }
                 }
                 odrf.Close();
                 // This runs even when the journal has no entries, leaving a null transaction list.
@@ -502,7 +527,11 @@ namespace FAIAObjects.SqlData
 
                 _generalledgerentries.GetAuditFile().CancelWorkAction();
                 if (_generalledgerentries.GetAuditFile().IsCancelled)
+                {
+                    odbr.Close();
+                    ic.Close();
                     return (null);
+                }
             }
             odbr.Close();
             ic.Close();

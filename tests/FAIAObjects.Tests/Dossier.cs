@@ -43,36 +43,54 @@ namespace FAIAObjects.Tests {
 		}
 
 		/// <summary>
-		/// Writes the file of 2025 with the bounds that CAccessPeriode gives.
+		/// Takes the database's write lock and holds it while the connection is open; with _once, it
+		/// is tried once and released, and false tells that a reader is still open.
 		/// </summary>
-		internal RunWorkerCompletedEventArgs Write(DataBaseZENSADEX _kind = DataBaseZENSADEX.dbiHfSqlClassic, bool _consolidate = false,
-																							 bool _cancel = false, string _temp = null) {
-			CAccessPeriode periodes = new CAccessPeriode(_kind, Infos);
-			int index = Array.IndexOf(periodes.ExerciceList, 2025);
-			return Run(new CFAIAParams(periodes.DateDebutList[index], periodes.DateFinalList[index], 2025, _kind, Infos,
-																 Final, _temp ?? Temp, _consolidate), _cancel);
+		internal bool Lock(bool _once, out SqliteConnection _connection) {
+			_connection = new SqliteConnection("Data Source=" + Database + ";Pooling=False");
+			_connection.Open();
+			int result = SQLitePCL.raw.sqlite3_exec(_connection.Handle, _once ? "BEGIN EXCLUSIVE; ROLLBACK" : "BEGIN EXCLUSIVE");
+			if (_once) _connection.Dispose();
+			return result == SQLitePCL.raw.SQLITE_OK;
 		}
 
 		/// <summary>
-		/// Runs CMakeFAIAFile to its end; with _cancel, CancelAsync is called at the first progress.
+		/// Writes the file of 2025 with the bounds that CAccessPeriode gives.
 		/// </summary>
-		internal RunWorkerCompletedEventArgs Run(CFAIAParams _params, bool _cancel) {
+		internal RunWorkerCompletedEventArgs Write(DataBaseZENSADEX _kind = DataBaseZENSADEX.dbiHfSqlClassic, bool _consolidate = false,
+																							 int _cancelat = -1, string _temp = null) {
+			CAccessPeriode periodes = new CAccessPeriode(_kind, Infos);
+			int index = Array.IndexOf(periodes.ExerciceList, 2025);
+			return Run(new CFAIAParams(periodes.DateDebutList[index], periodes.DateFinalList[index], 2025, _kind, Infos,
+																 Final, _temp ?? Temp, _consolidate), _cancelat);
+		}
+
+		/// <summary>
+		/// Runs CMakeFAIAFile to its end; CancelAsync is called at the _cancelat-th progress, or with
+		/// 0, before the worker can read the database, which is locked until then.
+		/// </summary>
+		internal RunWorkerCompletedEventArgs Run(CFAIAParams _params, int _cancelat) {
 			RunWorkerCompletedEventArgs completed = null;
 			ManualResetEventSlim done = new ManualResetEventSlim();
 			CMakeFAIAFile worker = new CMakeFAIAFile();
 			Progress = -1;
+			int reports = 0;
 			worker.ProgressChanged += (sender, e) => {
-				if (_cancel) worker.CancelAsync();
+				if (++reports == _cancelat) worker.CancelAsync();
 				Progress = Math.Max(Progress, e.ProgressPercentage);
 			};
 			worker.RunWorkerCompleted += (sender, e) => { completed = e; done.Set(); };
 			// Events are raised in order on the worker's thread, as a program's own context would serialise them.
 			SynchronizationContext runner = SynchronizationContext.Current;
 			SynchronizationContext.SetSynchronizationContext(new InOrder());
+			SqliteConnection locked = null;
+			if (_cancelat == 0) Lock(false, out locked);
 			try {
 				worker.RunWorkerAsync(_params);
+				if (locked != null) worker.CancelAsync();
 			} finally {
 				SynchronizationContext.SetSynchronizationContext(runner);
+				locked?.Dispose();
 			}
 			if (!done.Wait(TimeSpan.FromMinutes(2))) throw new TimeoutException("RunWorkerCompleted was not raised");
 			return completed;

@@ -11,7 +11,7 @@ namespace FAIAObjects.Tests {
 	/// One test for each job of the public classes.
 	/// </summary>
 	public class JobTests {
-		/// <summary>A sale of 2025 with its tax line, and one of 2024 outside the period</summary>
+		/// <summary>A sale of 2025 with its tax line, one of 2024 outside the period, and a journal code held padded</summary>
 		internal const string Ledger = Dossier.Company +
 			"UPDATE SOCIETE SET Nom2 = 'SARL', Matricule = '20151234567', NumeroTVA = 'LU12345678', NumeroVersion = '5.2', BureauImposition = 'Lux 3'; " +
 			"INSERT INTO PLAN_COMPTABLE (Idft, Code, Libelle1, CodePCN, NumClasse, DateCreation, AnneeDebValidite, AnneeFinValidite) VALUES " +
@@ -23,7 +23,7 @@ namespace FAIAObjects.Tests {
 			"INSERT INTO SLDCPT_CSD VALUES ('P1', 2025, 0, 100, 0); " +
 			"INSERT INTO SOLDETIERS VALUES ('41', 'C001', 2025, 0, 300, 0); " +
 			"INSERT INTO TAUXTVA VALUES ('T17', 17); INSERT INTO TVA VALUES ('V17', 'TVA 17 %', 'L', 'T17', 2, 1, '19000101', '20990101'); " +
-			"INSERT INTO JOURNAUX VALUES ('VT', 'Ventes', 3), ('OD', 'Divers', 6); " +
+			"INSERT INTO JOURNAUX VALUES ('VT', 'Ventes', 3), (printf('%-20s', 'OD'), 'Divers', 6); " +
 			"INSERT INTO FACTURE_ENTETE VALUES (1, 'VT', 3, 3, 2025, '20250315', 'ADMIN', 'Facture 1', '20250316', '41', 'C001', 'DEMO', 'DEMO'), " +
 			"(2, 'VT', 3, 12, 2024, '20241215', 'ADMIN', 'Facture 2024', '20241215', '41', 'C001', 'DEMO', 'DEMO'); " +
 			"INSERT INTO FACTURE_DETAIL (IDFacture, NumLigne, LigneLiee, CodePC, IdftPC, DateDocument, Libelle, Sens, CodeDevise, Montant, MontantDevise, CoursDevise, CodeTVA, TauxTVA, CodeComposante) VALUES " +
@@ -117,19 +117,28 @@ namespace FAIAObjects.Tests {
 			}
 		}
 
-		[Fact]
-		public void CancellingLeavesNoFile() {
-			using (Dossier dossier = new Dossier(Ledger)) {
-				var completed = dossier.Write(_cancel: true);
+		/// <summary>
+		/// Cancelled in the company's row, in the bank rows of a dossier without one, after the
+		/// header, and in the first ledger entry; the database is then free to be written.
+		/// </summary>
+		[Theory]
+		[InlineData(Ledger, 0)]
+		[InlineData("INSERT INTO EXERCICE_ENTETE VALUES (2025, '20250101', '20251231'); INSERT INTO BANQUE VALUES ('LU280019400644750000');", 0)]
+		[InlineData(Ledger, 1)]
+		[InlineData(Ledger, 11)]
+		public void CancellingLeavesNoFileAndNothingOpen(string _rows, int _cancelat) {
+			using (Dossier dossier = new Dossier(_rows)) {
+				var completed = dossier.Write(_cancelat: _cancelat);
 				Assert.Null(completed.Error);
 				Assert.True(completed.Cancelled);
 				Assert.False(File.Exists(dossier.Temp));
 				Assert.False(File.Exists(dossier.Final));
+				Assert.True(dossier.Lock(true, out _));
 			}
 		}
 
 		[Fact]
-		public void AMissingDatabaseEndsInErrorAndRemovesBothFiles() {
+		public void AMissingDatabaseEndsInErrorAndKeepsThePreviousFile() {
 			using (Dossier dossier = new Dossier(Dossier.Company)) {
 				File.WriteAllText(dossier.Final, "old");
 				File.WriteAllText(dossier.Temp, "old");
@@ -137,11 +146,13 @@ namespace FAIAObjects.Tests {
 				infos.ChemnDossier = Path.Combine(dossier.Folder, "missing.db");
 				CAccessPeriodeItem start = new CAccessPeriodeItem(2025, new DateTime(2025, 1, 1), new DateTime(2025, 1, 1));
 				CAccessPeriodeItem end = new CAccessPeriodeItem(2025, new DateTime(2025, 12, 31), new DateTime(2025, 12, 31));
-				var completed = dossier.Run(new CFAIAParams(start, end, 2025, DataBaseZENSADEX.dbiHfSqlClassic, infos,
-																										dossier.Final, dossier.Temp, false), false);
-				Assert.Contains("missing.db", completed.Error.Message);
-				Assert.False(File.Exists(dossier.Temp));
-				Assert.False(File.Exists(dossier.Final));
+				foreach (string temp in new[] { dossier.Temp, dossier.Final }) {
+					var completed = dossier.Run(new CFAIAParams(start, end, 2025, DataBaseZENSADEX.dbiHfSqlClassic, infos,
+																											dossier.Final, temp, false), -1);
+					Assert.Contains("missing.db", completed.Error.Message);
+					Assert.False(File.Exists(dossier.Temp));
+					Assert.Equal("old", File.ReadAllText(dossier.Final));
+				}
 				Assert.False(File.Exists(infos.ChemnDossier));
 			}
 		}
