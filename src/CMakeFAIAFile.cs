@@ -140,15 +140,10 @@ namespace FAIAObjects {
 					AddValue(6);
 				}
 			} catch (Exception ex) {
-				//Destruction des fichiers temporaires
-				// The final file is removed only when the copy had begun to replace it.
+				// The final file is removed only when the copy had begun to replace it; the temporary
+				// file is removed in finally, unless it bears the final file's name.
 				if (copiecommencee) {
 					DeleteXMLBuildFilename(false, FAIAParams.XMLFileNameDest);
-				}
-				// With the same name, the temporary file is the previous final one, or was already
-				// removed by FAIACreateDocument on its own failure.
-				if (FAIAParams.XMLFileNameDest.Trim().ToLower() != FAIAParams.XMLFileNameTemp.Trim().ToLower()) {
-					DeleteXMLBuildFilename(false, FAIAParams.XMLFileNameTemp);
 				}
 				//On indique que ca pas marché
 				e.Cancel = true;

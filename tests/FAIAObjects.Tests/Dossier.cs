@@ -43,15 +43,15 @@ namespace FAIAObjects.Tests {
 		}
 
 		/// <summary>
-		/// Takes the database's write lock and holds it while the connection is open; with _once, it
-		/// is tried once and released, and false tells that a reader is still open.
+		/// Takes the database's write lock at once, without waiting, and holds it until the
+		/// connection is disposed; null when a reader still holds the database.
 		/// </summary>
-		internal bool Lock(bool _once, out SqliteConnection _connection) {
-			_connection = new SqliteConnection("Data Source=" + Database + ";Pooling=False");
-			_connection.Open();
-			int result = SQLitePCL.raw.sqlite3_exec(_connection.Handle, _once ? "BEGIN EXCLUSIVE; ROLLBACK" : "BEGIN EXCLUSIVE");
-			if (_once) _connection.Dispose();
-			return result == SQLitePCL.raw.SQLITE_OK;
+		internal SqliteConnection Lock() {
+			SqliteConnection connection = new SqliteConnection("Data Source=" + Database + ";Pooling=False");
+			connection.Open();
+			if (SQLitePCL.raw.sqlite3_exec(connection.Handle, "BEGIN EXCLUSIVE") == SQLitePCL.raw.SQLITE_OK) return connection;
+			connection.Dispose();
+			return null;
 		}
 
 		/// <summary>
@@ -83,8 +83,7 @@ namespace FAIAObjects.Tests {
 			// Events are raised in order on the worker's thread, as a program's own context would serialise them.
 			SynchronizationContext runner = SynchronizationContext.Current;
 			SynchronizationContext.SetSynchronizationContext(new InOrder());
-			SqliteConnection locked = null;
-			if (_cancelat == 0) Lock(false, out locked);
+			SqliteConnection locked = (_cancelat == 0) ? Lock() : null;
 			try {
 				worker.RunWorkerAsync(_params);
 				if (locked != null) worker.CancelAsync();

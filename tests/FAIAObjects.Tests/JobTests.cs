@@ -3,6 +3,7 @@ namespace FAIAObjects.Tests {
 	using System.IO;
 	using System.Linq;
 	using System.Xml.Linq;
+	using Microsoft.Data.Sqlite;
 	using Xunit;
 	using FAIAObjects;
 	using FAIAObjects.SqlData;
@@ -133,7 +134,7 @@ namespace FAIAObjects.Tests {
 				Assert.True(completed.Cancelled);
 				Assert.False(File.Exists(dossier.Temp));
 				Assert.False(File.Exists(dossier.Final));
-				Assert.True(dossier.Lock(true, out _));
+				using (SqliteConnection locked = dossier.Lock()) Assert.NotNull(locked);
 			}
 		}
 
