@@ -33,7 +33,7 @@ namespace FAIAObjects.SqlData {
 		public string GetDbDossier(string _codedossier) {
 			string thenamedb = "";
 
-			OleDbConnection theconn = TheNewConnection();
+			using OleDbConnection theconn = TheNewConnection();
 			theconn.Open();
 			string thesql = "";
 
@@ -70,7 +70,7 @@ namespace FAIAObjects.SqlData {
 			// Runs the query once; later calls reuse the cached array, even if the data has
 			// changed since.
 			if (!bTraitement) {
-				OleDbConnection currentconnexion = TheNewConnection();
+				using OleDbConnection currentconnexion = TheNewConnection();
 				currentconnexion.Open();
 				OleDbCommand currentsql = new OleDbCommand("SELECT Code FROM SOCIETE WHERE (TypePlan = 4) ORDER BY Code ", currentconnexion);
 				OleDbDataReader currentdata = currentsql.ExecuteReader();

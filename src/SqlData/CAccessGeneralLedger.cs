@@ -99,7 +99,7 @@ namespace FAIAObjects.SqlData
 
             string strsql = "";
             OleDbDataReader odbr;
-            OleDbConnection ic = TheNewConnection();
+            using OleDbConnection ic = TheNewConnection();
             ic.Open();
 
             string datedebtext = string.Format("{0:yyyyMMdd}", _datedebut);

@@ -34,7 +34,7 @@ namespace FAIAObjects.SqlData {
 		/// </summary>
 		internal CCompanyHeader GetCompanyHeader(CHeader _header) {
 			OleDbDataReader currentdata;
-			OleDbConnection currentconnexion = TheNewConnection();
+			using OleDbConnection currentconnexion = TheNewConnection();
 
 			string matricule = "";
 			string nomcompany1 = "";

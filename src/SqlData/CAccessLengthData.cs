@@ -32,7 +32,7 @@ namespace FAIAObjects.SqlData
         {
             OleDbDataReader odbr;
 
-            OleDbConnection ic = TheNewConnection();
+            using OleDbConnection ic = TheNewConnection();
             ic.Open();
             // The estimate starts at 10 lines for the header. Each table then adds a fixed number
             // of lines per row.

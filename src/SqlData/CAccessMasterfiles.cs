@@ -152,7 +152,7 @@ namespace FAIAObjects.SqlData
                          ") AS SOLDECPT GROUP BY IdftPC ORDER BY IdftPC ";
             }
 
-            OleDbConnection adoconn = TheNewConnection();
+            using OleDbConnection adoconn = TheNewConnection();
             adoconn.Open();
             OleDbCommand command = new OleDbCommand(strsql, adoconn);
             OleDbDataReader ireader = command.ExecuteReader();
@@ -281,7 +281,7 @@ namespace FAIAObjects.SqlData
             OleDbDataReader ireader;
 
             //Connexion à la base de données
-            OleDbConnection adoconn = TheNewConnection();
+            using OleDbConnection adoconn = TheNewConnection();
 
             //Fichier plan comptable luxembourgeois ou étranger
             Boolean isluxchart = false;
@@ -482,7 +482,7 @@ namespace FAIAObjects.SqlData
                               "      WHERE (Annee = " + AnneeFinal + ") AND (CodePeriode IN (0, 255)) " +
                               ") AS SOLDETRS GROUP BY CodeFamille, CodeTiers ORDER BY CodeFamille, CodeTiers ";
 
-            OleDbConnection adoconn = TheNewConnection();
+            using OleDbConnection adoconn = TheNewConnection();
             adoconn.Open();
             OleDbCommand command = new OleDbCommand(strsql, adoconn);
             OleDbDataReader ireader = command.ExecuteReader();
@@ -613,7 +613,7 @@ namespace FAIAObjects.SqlData
             OleDbDataReader ireader;
 
             //Connexion à la bd
-            OleDbConnection adoconn = TheNewConnection();
+            using OleDbConnection adoconn = TheNewConnection();
 
             String strfamily = "";
             // Only clients and suppliers are supported. They map to family types "41" and "40",
@@ -879,7 +879,7 @@ namespace FAIAObjects.SqlData
             CTaxTableEntry[] taxtblelist = null;
 
             //Connexion à la bd
-            OleDbConnection adoconn = TheNewConnection();
+            using OleDbConnection adoconn = TheNewConnection();
 
             //Récupération des TVA
             adoconn.Open();

@@ -117,7 +117,7 @@ namespace FAIAObjects.SqlData {
 			// Each getter triggers the load, so the first read of any property opens the
 			// connection.
 			if (!traitement) {
-				OleDbConnection currentconnexion = TheNewConnection();
+				using OleDbConnection currentconnexion = TheNewConnection();
 				OleDbDataReader currentdata;
 				currentconnexion.Open();
 

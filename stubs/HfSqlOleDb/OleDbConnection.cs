@@ -9,7 +9,7 @@ namespace System.Data.OleDb {
 	/// <summary>
 	/// Connexion OLE DB vers une base HFSQL, servie par un fichier SQLite
 	/// </summary>
-	public class OleDbConnection {
+	public class OleDbConnection : IDisposable {
 		private readonly string connectionstring;
 
 		internal SqliteConnection Inner { get; private set; }
@@ -49,5 +49,7 @@ namespace System.Data.OleDb {
 				Inner = null;
 			}
 		}
+
+		public void Dispose() { Close(); }
 	}
 }

@@ -139,6 +139,15 @@ namespace FAIAObjects.Tests {
 		}
 
 		[Fact]
+		public void ADateThatFailsToParseEndsInErrorAndLeavesNothingOpen() {
+			using (Dossier dossier = new Dossier(Ledger + "UPDATE FACTURE_ENTETE SET DateCreation = '2025-03-16';")) {
+				Assert.Contains("2025-03-16", dossier.Write().Error.Message);
+				Assert.False(File.Exists(dossier.Final));
+				using (SqliteConnection locked = dossier.Lock()) Assert.NotNull(locked);
+			}
+		}
+
+		[Fact]
 		public void AMissingDatabaseEndsInErrorAndKeepsThePreviousFile() {
 			using (Dossier dossier = new Dossier(Dossier.Company)) {
 				File.WriteAllText(dossier.Final, "old");
