@@ -426,14 +426,7 @@ namespace FAIAObjects.SqlData
                                     // values.
                                     _generalledgerentries.GetAuditFile().CancelWorkAction();
                                     if (_generalledgerentries.GetAuditFile().IsCancelled)
-                                    {
-                                        oda.Close();
-                                        obj.Close();
-                                        odrf.Close();
-                                        odbr.Close();
-                                        ic.Close();
                                         return (null);
-                                    }
                                 }
                                 oda.Close();
                             }
@@ -483,14 +476,7 @@ namespace FAIAObjects.SqlData
 
                                     _generalledgerentries.GetAuditFile().CancelWorkAction();
                                     if (_generalledgerentries.GetAuditFile().IsCancelled)
-                                    {
-                                        odt.Close();
-                                        obj.Close();
-                                        odrf.Close();
-                                        odbr.Close();
-                                        ic.Close();
                                         return (null);
-                                    }
                                 }
                                 odt.Close();
                             }
@@ -498,13 +484,7 @@ namespace FAIAObjects.SqlData
 
                             _generalledgerentries.GetAuditFile().CancelWorkAction();
                             if (_generalledgerentries.GetAuditFile().IsCancelled)
-                            {
-                                obj.Close();
-                                odrf.Close();
-                                odbr.Close();
-                                ic.Close();
                                 return (null);
-                            }
                         }
                     }
                     obj.Close();
@@ -514,12 +494,7 @@ namespace FAIAObjects.SqlData
 
                     _generalledgerentries.GetAuditFile().CancelWorkAction();
                     if (_generalledgerentries.GetAuditFile().IsCancelled)
-                    {
-                        odrf.Close();
-                        odbr.Close();
-                        ic.Close();
                         return (null);
-                    }
                 }
                 odrf.Close();
                 // This runs even when the journal has no entries, leaving a null transaction list.
@@ -527,11 +502,7 @@ namespace FAIAObjects.SqlData
 
                 _generalledgerentries.GetAuditFile().CancelWorkAction();
                 if (_generalledgerentries.GetAuditFile().IsCancelled)
-                {
-                    odbr.Close();
-                    ic.Close();
                     return (null);
-                }
             }
             odbr.Close();
             ic.Close();

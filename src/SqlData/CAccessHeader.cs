@@ -96,8 +96,6 @@ namespace FAIAObjects.SqlData {
 				// Checked once per read row so a cancel request stops the header build.
 				_header.GetAuditFile().CancelWorkAction();
 				if (_header.GetAuditFile().IsCancelled) {
-					currentdata.Close();
-					currentconnexion.Close();
 					return null;
 				}
 			}
@@ -123,8 +121,6 @@ namespace FAIAObjects.SqlData {
 				tbankacc[taillebanque - 1].IBANNumber = currentdata.GetString(0);
 				_header.GetAuditFile().CancelWorkAction();
 				if (_header.GetAuditFile().IsCancelled) {
-					currentdata.Close();
-					currentconnexion.Close();
 					return null;
 				}
 			}

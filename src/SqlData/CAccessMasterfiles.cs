@@ -441,11 +441,7 @@ namespace FAIAObjects.SqlData
                 // Cancellation is checked once per account, before the progress gauge moves.
                 _masterfiles.GetAuditFile().CancelWorkAction();
                 if (_masterfiles.GetAuditFile().IsCancelled)
-                {
-                    ireader.Close();
-                    adoconn.Close();
                     return null;
-                }
 
                 _masterfiles.GetAuditFile().UpdateJauge(2);
             }
@@ -777,12 +773,7 @@ namespace FAIAObjects.SqlData
                     // still be stopped.
                     _masterfiles.GetAuditFile().CancelWorkAction();
                     if (_masterfiles.GetAuditFile().IsCancelled)
-                    {
-                        ibreader.Close();
-                        ireader.Close();
-                        adoconn.Close();
                         return null;
-                    }
                 }
                 ibreader.Close();
 
@@ -791,11 +782,7 @@ namespace FAIAObjects.SqlData
                 //Mise à jour de la barre de défilement
                 _masterfiles.GetAuditFile().CancelWorkAction();
                 if (_masterfiles.GetAuditFile().IsCancelled)
-                {
-                    ireader.Close();
-                    adoconn.Close();
                     return null;
-                }
 
                 _masterfiles.GetAuditFile().UpdateJauge(2);
             }
@@ -971,11 +958,7 @@ namespace FAIAObjects.SqlData
                             //Mise à jour de la barre de défilement
                             _masterfiles.GetAuditFile().CancelWorkAction();
                             if (_masterfiles.GetAuditFile().IsCancelled)
-                            {
-                                ireader.Close();
-                                adoconn.Close();
                                 return null;
-                            }
 
                             _masterfiles.GetAuditFile().UpdateJauge(2);
                         }
@@ -988,10 +971,7 @@ namespace FAIAObjects.SqlData
                     // rows, so a run that is stopped returns null.
                     _masterfiles.GetAuditFile().CancelWorkAction();
                     if (_masterfiles.GetAuditFile().IsCancelled)
-                    {
-                        adoconn.Close();
                         return null;
-                    }
                 }
             }
 
