@@ -29,12 +29,11 @@ namespace FAIAObjects.Common
 				// Values of 70 characters or fewer are stored as given, those that fit only once
 				// trimmed are stored trimmed, and longer ones are trimmed, then cut to 70. For
 				// example, "  Main St  " is stored with its spaces.
-				uint nbCars = 70;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_streetname = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 70;
+				if(value.Trim().Length <= nbCars)
+					_streetname = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_streetname = newvalue.Trim().Substring(0, (int) nbCars);
+					_streetname = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -46,12 +45,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_streetnumb = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_streetnumb = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_streetnumb = newvalue.Trim().Substring(0, (int) nbCars);
+					_streetnumb = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -63,12 +61,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 70;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_addinfoname = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 70;
+				if(value.Trim().Length <= nbCars)
+					_addinfoname = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_addinfoname = newvalue.Trim().Substring(0, (int) nbCars);
+					_addinfoname = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -80,12 +77,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_building = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_building = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_building = newvalue.Trim().Substring(0, (int) nbCars);
+					_building = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -99,12 +95,11 @@ namespace FAIAObjects.Common
 			{
 				// The cap is 18 characters; an empty city is replaced by "n/a" only when the
 				// address is written, not here.
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_cityname = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_cityname = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_cityname = newvalue.Trim().Substring(0, (int) nbCars);
+					_cityname = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -116,12 +111,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_postalcode = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_postalcode = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_postalcode = newvalue.Trim().Substring(0, (int) nbCars);
+					_postalcode = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -133,12 +127,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_region = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_region = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_region = newvalue.Trim().Substring(0, (int) nbCars);
+					_region = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -152,12 +145,11 @@ namespace FAIAObjects.Common
 			{
 				// Two characters; a one-letter code such as "B" is widened to "BE" only at write
 				// time.
-				uint nbCars = 2;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_country = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 2;
+				if(value.Trim().Length <= nbCars)
+					_country = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_country = newvalue.Trim().Substring(0, (int) nbCars);
+					_country = value.Trim().Substring(0, nbCars);
 			}
 		}
 

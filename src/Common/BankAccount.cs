@@ -17,12 +17,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_ibannumber = newvalue;
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_ibannumber = value;
 				else
-					_ibannumber = newvalue.Trim().Substring(0, (int) nbCars);
+					_ibannumber = value.Trim().Substring(0, nbCars);
 			}
 		}
 	}

@@ -26,12 +26,11 @@ namespace FAIAObjects.Common
 			set
 			{
 				// The cap is 9 characters: a longer title is trimmed, then cut.
-				uint nbCars = 9;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_title = newvalue;
+				int nbCars = 9;
+				if(value.Trim().Length <= nbCars)
+					_title = value;
 				else
-					_title = newvalue.Trim().Substring(0, (int) nbCars);
+					_title = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -43,12 +42,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_firstname = newvalue;
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_firstname = value;
 				else
-					_firstname = newvalue.Trim().Substring(0, (int) nbCars);
+					_firstname = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -61,12 +59,11 @@ namespace FAIAObjects.Common
 			set
 			{
 				// Initials accept up to 70 characters, the same cap as the last name.
-				uint nbCars = 70;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_initiales = newvalue;
+				int nbCars = 70;
+				if(value.Trim().Length <= nbCars)
+					_initiales = value;
 				else
-					_initiales = newvalue.Trim().Substring(0, (int) nbCars);
+					_initiales = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -78,12 +75,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_lastnameprefix = newvalue;
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_lastnameprefix = value;
 				else
-					_lastnameprefix = newvalue.Trim().Substring(0, (int) nbCars);
+					_lastnameprefix = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -95,12 +91,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 70;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_lastname = newvalue;
+				int nbCars = 70;
+				if(value.Trim().Length <= nbCars)
+					_lastname = value;
 				else
-					_lastname = newvalue.Trim().Substring(0, (int) nbCars);
+					_lastname = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -112,12 +107,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 70;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_birthname = newvalue;
+				int nbCars = 70;
+				if(value.Trim().Length <= nbCars)
+					_birthname = value;
 				else
-					_birthname = newvalue.Trim().Substring(0, (int) nbCars);
+					_birthname = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -129,12 +123,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_salutation = newvalue;
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_salutation = value;
 				else
-					_salutation = newvalue.Trim().Substring(0, (int) nbCars);
+					_salutation = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -147,12 +140,11 @@ namespace FAIAObjects.Common
 			set
 			{
 				// The cap is 18 characters, the same as the salutation.
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_othertitles = newvalue;
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_othertitles = value;
 				else
-					_othertitles = newvalue.Trim().Substring(0, (int) nbCars);
+					_othertitles = value.Trim().Substring(0, nbCars);
 			}
 		}
 	}

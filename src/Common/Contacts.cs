@@ -23,12 +23,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_telephone = newvalue;
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_telephone = value;
 				else
-					_telephone = newvalue.Trim().Substring(0, (int) nbCars);
+					_telephone = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -40,12 +39,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_fax = newvalue;
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_fax = value;
 				else
-					_fax = newvalue.Trim().Substring(0, (int) nbCars);
+					_fax = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -57,12 +55,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 70;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_email = newvalue;
+				int nbCars = 70;
+				if(value.Trim().Length <= nbCars)
+					_email = value;
 				else
-					_email = newvalue.Trim().Substring(0, (int) nbCars);
+					_email = value.Trim().Substring(0, nbCars);
 			}
 		}
 

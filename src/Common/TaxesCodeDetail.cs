@@ -24,12 +24,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 9;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_taxcode = newvalue;
+				int nbCars = 9;
+				if(value.Trim().Length <= nbCars)
+					_taxcode = value;
 				else
-					_taxcode = newvalue.Trim().Substring(0, (int) nbCars);
+					_taxcode = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -66,12 +65,11 @@ namespace FAIAObjects.Common
 			set
 			{
 				// The description allows up to 256 characters, the longest cap in these structs.
-				uint nbCars = 256;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_description = newvalue;
+				int nbCars = 256;
+				if(value.Trim().Length <= nbCars)
+					_description = value;
 				else
-					_description = newvalue.Trim().Substring(0, (int) nbCars);
+					_description = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -112,12 +110,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 2;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_country = newvalue;
+				int nbCars = 2;
+				if(value.Trim().Length <= nbCars)
+					_country = value;
 				else
-					_country = newvalue.Trim().Substring(0, (int) nbCars);
+					_country = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -129,12 +126,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_region = newvalue;
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_region = value;
 				else
-					_region = newvalue.Trim().Substring(0, (int) nbCars);
+					_region = value.Trim().Substring(0, nbCars);
 			}
 		}
 	}

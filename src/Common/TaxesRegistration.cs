@@ -21,12 +21,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_registernum = newvalue;
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_registernum = value;
 				else
-					_registernum = newvalue.Trim().Substring(0, (int) nbCars);
+					_registernum = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -39,12 +38,11 @@ namespace FAIAObjects.Common
 			set
 			{
 				// The tax type is capped at 9 characters, like tax codes in the master files.
-				uint nbCars = 9;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_taxtype = newvalue;
+				int nbCars = 9;
+				if(value.Trim().Length <= nbCars)
+					_taxtype = value;
 				else
-					_taxtype = newvalue.Trim().Substring(0, (int) nbCars);
+					_taxtype = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -56,12 +54,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_taxnumber = newvalue;
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_taxnumber = value;
 				else
-					_taxnumber = newvalue.Trim().Substring(0, (int) nbCars);
+					_taxnumber = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -73,12 +70,11 @@ namespace FAIAObjects.Common
 			}
 			set
 			{
-				uint nbCars = 35;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_taxauthority = newvalue;
+				int nbCars = 35;
+				if(value.Trim().Length <= nbCars)
+					_taxauthority = value;
 				else
-					_taxauthority = newvalue.Trim().Substring(0, (int) nbCars);
+					_taxauthority = value.Trim().Substring(0, nbCars);
 			}
 		}
 

@@ -26,12 +26,11 @@ namespace FAIAObjects.Data
 			}
 			set
 			{
-				uint nbCars = 18;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_journalid = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 18;
+				if(value.Trim().Length <= nbCars)
+					_journalid = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_journalid = newvalue.Trim().Substring(0, (int) nbCars);
+					_journalid = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -43,12 +42,11 @@ namespace FAIAObjects.Data
 			}
 			set
 			{
-				uint nbCars = 256;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_description = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 256;
+				if(value.Trim().Length <= nbCars)
+					_description = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_description = newvalue.Trim().Substring(0, (int) nbCars);
+					_description = value.Trim().Substring(0, nbCars);
 			}
 		}
 
@@ -60,12 +58,11 @@ namespace FAIAObjects.Data
 			}
 			set
 			{
-				uint nbCars = 9;
-				string newvalue = value;
-				if(newvalue.Trim().Length <= nbCars)
-					_type = (newvalue.Length <= nbCars) ? newvalue : newvalue.Trim();
+				int nbCars = 9;
+				if(value.Trim().Length <= nbCars)
+					_type = (value.Length <= nbCars) ? value : value.Trim();
 				else
-					_type = newvalue.Trim().Substring(0, (int) nbCars);
+					_type = value.Trim().Substring(0, nbCars);
 			}
 		}
 
