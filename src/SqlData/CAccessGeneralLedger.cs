@@ -139,7 +139,7 @@ namespace FAIAObjects.SqlData
                 // Journal types 1 to 4 are purchase and sale journals. For these, the third party
                 // is taken from the entry header, and lines do not get customer or supplier
                 // identifiers.
-                bool issalle = btyp == 1 || btyp == 2 || btyp == 3 || btyp == 4;
+                bool isachatvente = btyp == 1 || btyp == 2 || btyp == 3 || btyp == 4;
                 Transaction[] transactionlist = null;
 
                 if (!_isconsolidate)
@@ -234,9 +234,9 @@ namespace FAIAObjects.SqlData
                     catch
                     {
                         string strdate = odrf.GetString(6).Trim();
-                        DateTime akd = DateTime.ParseExact(strdate, "yyyyMMdd",CultureInfo.InvariantCulture);
-                        transactionlist[numtrans - 1].SystemEntryDate = akd;
-                        transactionlist[numtrans - 1].GLPostingDate = akd;
+                        DateTime datecreation = DateTime.ParseExact(strdate, "yyyyMMdd",CultureInfo.InvariantCulture);
+                        transactionlist[numtrans - 1].SystemEntryDate = datecreation;
+                        transactionlist[numtrans - 1].GLPostingDate = datecreation;
                     }
                     transactionlist[numtrans - 1].CustomerID = "";
                     transactionlist[numtrans - 1].SupplierID = "";
@@ -259,7 +259,7 @@ namespace FAIAObjects.SqlData
 
                     // The company or component code is only used as a filter in the consolidated
                     // line query.
-                    string strCodIguid = odrf.GetString(10).Trim().ToUpper();
+                    string strcodecomposante = odrf.GetString(10).Trim().ToUpper();
                     LineTransaction[] linetransactionlist = null;
                     if (!_isconsolidate)
                         strsql = "SELECT FD.NumLigne, PC.Code AS CodePC, FD.DateDocument, FD.Libelle, TI.TypeFamille, FD.CodeFamille, FD.CodeTiers, FD.Sens, " +
@@ -289,12 +289,12 @@ namespace FAIAObjects.SqlData
                     {
                         // Both union halves filter on the same component code, so it is added
                         // twice in the same order.
-                        cmd.Parameters.AddWithValue("?", strCodIguid);
-                        cmd.Parameters.AddWithValue("?", strCodIguid);
+                        cmd.Parameters.AddWithValue("?", strcodecomposante);
+                        cmd.Parameters.AddWithValue("?", strcodecomposante);
                     }
-                    OleDbDataReader obj = cmd.ExecuteReader();
+                    OleDbDataReader odrd = cmd.ExecuteReader();
                     int numlign = 0;
-                    while (obj.Read())
+                    while (odrd.Read())
                     {
                         //acces direct à l'element exportable ?
                         bool exportthiselem = true;
@@ -302,7 +302,7 @@ namespace FAIAObjects.SqlData
                         // account with AddElementToXML false is skipped.
                         if (_accountlist != null)
                         {
-                            string straccountid = obj.GetString(1);
+                            string straccountid = odrd.GetString(1);
                             CAccount ledelem = Array.Find<CAccount>(_accountlist,
                                                                      delegate(CAccount p) { return p.AccountID == straccountid; });
                             if (ledelem != null)
@@ -316,31 +316,31 @@ namespace FAIAObjects.SqlData
                                 linetransactionlist = new LineTransaction[numlign];
                             else
                                 Array.Resize(ref linetransactionlist, numlign);
-                            int numliguid = obj.GetInt32(0);
+                            int numliguid = odrd.GetInt32(0);
                             linetransactionlist[numlign - 1].RecordID = numliguid.ToString();
-                            linetransactionlist[numlign - 1].AccountID = obj.GetString(1);
+                            linetransactionlist[numlign - 1].AccountID = odrd.GetString(1);
                             try
                             {
-                                linetransactionlist[numlign - 1].ValueDate = obj.GetDateTime(2);
+                                linetransactionlist[numlign - 1].ValueDate = odrd.GetDateTime(2);
                             }
                             catch
                             {
-                                string strdate = obj.GetString(2).Trim();
+                                string strdate = odrd.GetString(2).Trim();
                                 linetransactionlist[numlign - 1].ValueDate = DateTime.ParseExact(strdate, "yyyyMMdd",
                                                                                                   CultureInfo.InvariantCulture);
                             }
-                            string strdescript = obj.GetString(3).Trim();
+                            string strdescript = odrd.GetString(3).Trim();
                             if (strdescript == "")
                                 strdescript = "EMPTY";
                             linetransactionlist[numlign - 1].Description = strdescript;
                             linetransactionlist[numlign - 1].CustomerID = "";
                             linetransactionlist[numlign - 1].SupplierID = "";
-                            if (!issalle && !obj.IsDBNull(4))
+                            if (!isachatvente && !odrd.IsDBNull(4))
                             {
                                 string straccid = "";
-                                if (!obj.IsDBNull(5) && !obj.IsDBNull(6) && obj.GetString(5).Trim() != "" && obj.GetString(6).Trim() != "")
-                                    straccid = obj.GetString(5).Trim() + "-" + obj.GetString(6).Trim();
-                                if (obj.GetString(4).Trim() == "41")
+                                if (!odrd.IsDBNull(5) && !odrd.IsDBNull(6) && odrd.GetString(5).Trim() != "" && odrd.GetString(6).Trim() != "")
+                                    straccid = odrd.GetString(5).Trim() + "-" + odrd.GetString(6).Trim();
+                                if (odrd.GetString(4).Trim() == "41")
                                     linetransactionlist[numlign - 1].CustomerID = straccid;
                                 else
                                     linetransactionlist[numlign - 1].SupplierID = straccid;
@@ -356,9 +356,9 @@ namespace FAIAObjects.SqlData
                             linetransactionlist[numlign - 1].CreditAmount.CurrencyAmount = 0.0;
                             linetransactionlist[numlign - 1].CreditAmount.ExchangeRate = 0.00M;
 
-                            double valmont = obj.GetDouble(9);
-                            double valmontcurrancy = obj.GetDouble(10);
-                            string striden = obj.GetString(7).Trim();
+                            double valmont = odrd.GetDouble(9);
+                            double valmontcurrancy = odrd.GetDouble(10);
+                            string striden = odrd.GetString(7).Trim();
                             // A negative amount flips the direction and keeps the absolute value.
                             // For example, a debit of -50 becomes a credit of 50. The currency
                             // amount is made absolute as well.
@@ -377,19 +377,19 @@ namespace FAIAObjects.SqlData
                                 totaldebit += valmont;
                                 linetransactionlist[numlign - 1].DebitAmount.Amount = valmont;
                                 linetransactionlist[numlign - 1].DebitAmount.CurrencyAmount = valmontcurrancy;
-                                linetransactionlist[numlign - 1].DebitAmount.CurrencyCode = obj.GetString(8);
-                                linetransactionlist[numlign - 1].DebitAmount.ExchangeRate = obj.GetDecimal(11);
+                                linetransactionlist[numlign - 1].DebitAmount.CurrencyCode = odrd.GetString(8);
+                                linetransactionlist[numlign - 1].DebitAmount.ExchangeRate = odrd.GetDecimal(11);
                             }
                             else
                             {
                                 totalcredit += valmont;
                                 linetransactionlist[numlign - 1].CreditAmount.Amount = valmont;
                                 linetransactionlist[numlign - 1].CreditAmount.CurrencyAmount = valmontcurrancy;
-                                linetransactionlist[numlign - 1].CreditAmount.CurrencyCode = obj.GetString(8);
-                                linetransactionlist[numlign - 1].CreditAmount.ExchangeRate = obj.GetDecimal(11);
+                                linetransactionlist[numlign - 1].CreditAmount.CurrencyCode = odrd.GetString(8);
+                                linetransactionlist[numlign - 1].CreditAmount.ExchangeRate = odrd.GetDecimal(11);
                             }
 
-                            int numligliee = obj.GetInt32(12);
+                            int numligliee = odrd.GetInt32(12);
                             AnalysisStruct[] analysislist = null;
                             // Cost-centre and VAT details are only read for a line that is its own
                             // linked line, which is the head of a linked group.
@@ -452,7 +452,7 @@ namespace FAIAObjects.SqlData
                                     // Only linked lines in the same direction as the head line are
                                     // kept. The head's amount, after any sign flip, becomes the
                                     // tax base.
-                                    if (obj.GetString(7).Trim() == odt.GetString(9).Trim())
+                                    if (odrd.GetString(7).Trim() == odt.GetString(9).Trim())
                                     {
                                         numtax++;
                                         if (taxlist == null)
@@ -487,7 +487,7 @@ namespace FAIAObjects.SqlData
                                 return (null);
                         }
                     }
-                    obj.Close();
+                    odrd.Close();
                     transactionlist[numtrans - 1].LineTransactList = linetransactionlist;
                     // Each entry advances the gauge by 3.
                     _generalledgerentries.GetAuditFile().UpdateJauge(3);

@@ -648,8 +648,8 @@ namespace FAIAObjects.SqlData
                                        "             INNER JOIN PLAN_COMPTABLE P ON (F.IdftPC = P.Idft) " +
                                        "WHERE (T.TypeFamille = '" + strfamily + "') ";
             
-            OleDbCommand getcompteslist = new OleDbCommand(strsql, adoconn);
-            ireader = getcompteslist.ExecuteReader();
+            OleDbCommand gettierslist = new OleDbCommand(strsql, adoconn);
+            ireader = gettierslist.ExecuteReader();
 
             while (ireader.Read())
             {
