@@ -742,10 +742,9 @@ namespace FAIAObjects.SqlData
                 _taxrgtn[0].TaxVerificationDate = DateTime.MinValue;
 
                 //BankAccount
-                BankAccount[] _bkacc = new BankAccount[1];
                 // The array stays null unless at least one bank row is found, and SetData then
                 // receives null for the bank accounts.
-                _bkacc = null;
+                BankAccount[] _bkacc = null;
 
                 // OLE DB binds "?" placeholders by position, so the parameters must be added in
                 // this order: CodeTiers first, then CodeFamille. The names passed are ignored for
